@@ -1,0 +1,70 @@
+using System;
+using UnityEngine;
+
+#pragma warning disable 1591
+
+/// <summary>
+/// Tracks unlocked achievements across scenes and reports them to the Kongregate object.
+/// </summary>
+[Serializable]
+public class Achievments : MonoBehaviour
+{
+	public bool Roadrage;
+
+	public bool Swarmed;
+
+	public GameObject roadrageachiev;
+
+	public GameObject swarmedachiev;
+
+	public GameObject KongregateAPI;
+
+	public GameObject control;
+
+	public virtual void Awake()
+	{
+		UnityEngine.Object.DontDestroyOnLoad(this);
+	}
+
+	/// <summary>
+	/// The CONTROL and Kongregate references are looked up again every frame, because they can
+	/// change when a new scene loads.
+	/// </summary>
+	public virtual void Update()
+	{
+		control = GameObject.Find("CONTROL");
+		KillCounter killCounter = null;
+		killCounter = (KillCounter)GetComponent("KillCounter");
+		KongregateAPI = GameObject.FindWithTag("Kongregate");
+	}
+
+	public virtual void UnlockSwarmed()
+	{
+		// The flag makes Swarmed show and submit only once per run.
+		if (!Swarmed)
+		{
+			Swarmed = true;
+			object source = UnityEngine.Object.Instantiate(swarmedachiev, transform.position, transform.rotation);
+			KongregateAPI.BroadcastMessage("SubmitStatistic", "AchievmentSwarmed", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	/// <summary>
+	/// Unlike Swarmed, this has no guard, so each call shows and submits again.
+	/// </summary>
+	public virtual void UnlockRoadRage()
+	{
+		Roadrage = true;
+		object source = UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
+		KongregateAPI.BroadcastMessage("SubmitStatistic", "AchievmentRoadRage", SendMessageOptions.DontRequireReceiver);
+	}
+
+	public virtual void SubmitKills(int kills)
+	{
+		KongregateAPI.BroadcastMessage("SubmitStatistic", "Kills", (SendMessageOptions)kills);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,52 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+#pragma warning disable 1591
+
+[Serializable]
+public class BulletScript : MonoBehaviour
+{
+	public GameObject bulletDust;
+
+	public GameObject bulletBlood;
+
+	/// <summary>
+	/// Every contact is handled in turn, and each one spawns an effect and requests destroy;
+	/// destruction is deferred, so several effects can appear from one hit.
+	/// </summary>
+	public virtual void OnCollisionEnter(Collision hit)
+	{
+		int index = 0;
+		ContactPoint[] contacts = hit.contacts;
+		for (int count = contacts.Length; index < count; index = checked(index + 1))
+		{
+			// Damage is sent only to colliders tagged Bug; anything else gets a dust effect.
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(hit.collider, "gameObject"), "tag"), "Bug"))
+			{
+				UnityRuntimeServices.Invoke(hit.collider, "BroadcastMessage", new object[]
+				{
+					"ApplyDamageBullet"
+				}, typeof(MonoBehaviour));
+				// The effect's up axis is aligned with the surface normal at the contact point.
+				UnityEngine.Object.Instantiate(bulletBlood, contacts[index].point, Quaternion.FromToRotation(Vector3.up, contacts[index].normal));
+				UnityEngine.Object.Destroy(this.gameObject);
+			}
+			else
+			{
+				UnityEngine.Object.Instantiate(bulletDust, contacts[index].point, Quaternion.FromToRotation(Vector3.up, contacts[index].normal));
+				UnityEngine.Object.Destroy(this.gameObject);
+			}
+		}
+	}
+
+	public virtual void Kill()
+	{
+		UnityEngine.Object.Destroy(this.gameObject);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

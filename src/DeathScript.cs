@@ -1,0 +1,62 @@
+using System;
+using UnityEngine;
+
+#pragma warning disable 1591
+
+[Serializable]
+public class DeathScript : MonoBehaviour
+{
+	public int boxWidth = 150;
+
+	public Transform AchievmentControl;
+
+	public GameObject newtarget;
+
+	public Transform KongregateAPI;
+
+	public virtual void SpiderBite()
+	{
+	}
+
+	/// <summary>
+	/// Looks up the achievement object by name whenever the reference is unset, since it lives
+	/// across scene loads.
+	/// </summary>
+	public virtual void Update()
+	{
+		if ((UnityEngine.Object)AchievmentControl == (UnityEngine.Object)null)
+		{
+			newtarget = GameObject.Find("AchievmentControl");
+			AchievmentControl = newtarget.transform;
+		}
+	}
+
+	/// <summary>
+	/// Draws the death screen with a centred box and a button to return to the menu.
+	/// </summary>
+	public virtual void OnGUI()
+	{
+		GameObject gameObject = GameObject.Find("CONTROL");
+		if ((UnityEngine.Object)KongregateAPI == (UnityEngine.Object)null)
+		{
+			GameObject gameObject2 = GameObject.FindWithTag("Kongregate");
+			KongregateAPI = gameObject2.transform;
+		}
+		GameObject gameObject3 = GameObject.Find("KillCounter");
+		// Integer division centres the box; on an 800-wide screen with 150 width, x is 325.
+		GUI.Box(new Rect((float)((Screen.width - boxWidth) / 2), 50f, (float)boxWidth, 25f), "Destroyed");
+		if (GUI.Button(new Rect((float)((Screen.width - boxWidth) / 2), (float)((Screen.height + 80) / 2), 150f, 20f), "Return To Menu"))
+		{
+			// Kills are sent and the achievement unlocked before the scene changes, while those
+			// objects are still reachable.
+			gameObject3.BroadcastMessage("SendKills");
+			AchievmentControl.BroadcastMessage("UnlockSwarmed");
+			Application.LoadLevel("menu");
+			gameObject.audio.Stop();
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

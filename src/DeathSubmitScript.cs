@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+#pragma warning disable 1591
+
+[Serializable]
+public class DeathSubmitScript : MonoBehaviour
+{
+	public int boxWidth = 150;
+
+	public Transform AchievmentControl;
+
+	public GameObject newtarget;
+
+	public virtual void SpiderBite()
+	{
+	}
+
+	public virtual void Update()
+	{
+		if ((UnityEngine.Object)AchievmentControl == (UnityEngine.Object)null)
+		{
+			newtarget = GameObject.Find("AchievmentControl");
+			AchievmentControl = newtarget.transform;
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		GameObject control = GameObject.Find("CONTROL");
+		GameObject kongregateAPI = GameObject.FindWithTag("Kongregate");
+		KillCounter killCounter = null;
+		// The kill counter is read from this same game object, so it must carry a KillCounter
+		// component.
+		killCounter = (KillCounter)GetComponent("KillCounter");
+		// Layout matches the other death screen: the button sits 40 pixels below the screen's
+		// vertical centre.
+		GUI.Box(new Rect((float)((Screen.width - boxWidth) / 2), 50f, (float)boxWidth, 25f), "Destroyed");
+		if (GUI.Button(new Rect((float)((Screen.width - boxWidth) / 2), (float)((Screen.height + 80) / 2), 150f, 20f), "Return To Menu"))
+		{
+			// Kills are submitted to the Kongregate object before the menu scene is loaded.
+			kongregateAPI.BroadcastMessage("SubmitStatistic", "Kills", (SendMessageOptions)killCounter.kills);
+			AchievmentControl.BroadcastMessage("UnlockSwarmed");
+			Application.LoadLevel("menu");
+			control.audio.Stop();
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Places ammo pickups at random spawn points on a fixed gap, with no cap, while the ring slowly
+/// turns.
+/// </summary>
+[Serializable]
+public class SpawnRingAmmoPickup : MonoBehaviour
+{
+	public Transform bug01;
+
+	public float SpawnGap = 5f;
+
+	public UnityScript.Lang.Array spawnArray = new UnityScript.Lang.Array(4);
+
+	public GameObject[] bugCount;
+
+	public int maxBugs = 50;
+
+	public virtual void Awake()
+	{
+		// Spawn points are all objects tagged "BugSpawner". There must be at least four, because
+		// index 3 can be chosen.
+		spawnArray = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("BugSpawner");
+		StartCoroutine(FirstSpawn());
+	}
+
+	public virtual IEnumerator FirstSpawn()
+	{
+		// The first pickup appears only after one full gap.
+		yield return new WaitForSeconds(SpawnGap);
+		StartCoroutine(Spawn());
+	}
+
+	public virtual IEnumerator Spawn()
+	{
+		checked
+		{
+			// Integer range excludes 4, so only entries 1, 2 or 3 are used.
+			int randomNumber = UnityEngine.Random.Range(1, 4);
+			UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+			yield return new WaitForSeconds(SpawnGap);
+			// Starts a fresh coroutine after each wait, which keeps exactly one spawn chain
+			// running.
+			NewSpawn();
+		}
+	}
+
+	public virtual void NewSpawn()
+	{
+		StartCoroutine(Spawn());
+	}
+
+	public virtual void Update()
+	{
+		base.transform.Rotate(new Vector3(0f, 10f, 0f) * Time.deltaTime);
+	}
+}

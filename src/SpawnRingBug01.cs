@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Spawns one enemy on each gap at a random spawner that has ground below it, up to maxBugs.
+/// </summary>
+[Serializable]
+public class SpawnRingBug01 : MonoBehaviour
+{
+	public Transform bug01;
+
+	public float SpawnGap = 5f;
+
+	public UnityScript.Lang.Array spawnArray = new UnityScript.Lang.Array(4);
+
+	public GameObject[] bugCount;
+
+	public int maxBugs = 50;
+
+	public virtual void Awake()
+	{
+		spawnArray = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("BugSpawner");
+		StartCoroutine(Spawn());
+	}
+
+	public virtual IEnumerator Spawn()
+	{
+		checked
+		{
+			// The count comes from the last Update, so it can be one frame stale.
+			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
+			{
+				// Picks entry 1, 2 or 3, so at least four tagged spawners are needed.
+				int randomNumber = UnityEngine.Random.Range(1, 4);
+				RaycastHit hitInfo = default(RaycastHit);
+				// Casts 100 units straight down. With no hit, nothing spawns this round but the
+				// timer still runs.
+				if (Physics.Raycast((Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), new Vector3(0f, -1f, 0f), out hitInfo, 100f))
+				{
+					UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+				}
+			}
+			yield return new WaitForSeconds(SpawnGap);
+			NewSpawn();
+		}
+	}
+
+	public virtual void NewSpawn()
+	{
+		StartCoroutine(Spawn());
+	}
+
+	public virtual void Update()
+	{
+		base.transform.Rotate(new Vector3(0f, 10f, 0f) * Time.deltaTime);
+		// Counts every object tagged "Bug" in the scene, not just those from this ring.
+		bugCount = GameObject.FindGameObjectsWithTag("Bug");
+	}
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Like the other rings, but AdvancedOn and AdvancedOff switch which prefab is spawned.
+/// </summary>
+[Serializable]
+public class SpawnRingBug03 : MonoBehaviour
+{
+	public Transform bug01;
+
+	public Transform bugAdv;
+
+	public float SpawnGap = 5f;
+
+	public UnityScript.Lang.Array spawnArray = new UnityScript.Lang.Array(4);
+
+	public GameObject[] bugCount;
+
+	public int maxBugs = 50;
+
+	public bool Advanced;
+
+	public virtual void Awake()
+	{
+		spawnArray = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("BugSpawner");
+		StartCoroutine(Spawn());
+	}
+
+	public virtual IEnumerator Spawn()
+	{
+		checked
+		{
+			// The cap compares against bugCount, which this class never updates itself.
+			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
+			{
+				// Chooses entry 1, 2 or 3. Fewer than four tagged spawners fails the index.
+				int randomNumber = UnityEngine.Random.Range(1, 4);
+				// The flag is read at each spawn, so a switch takes effect on the next gap.
+				if (!Advanced)
+				{
+					UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+				}
+				else
+				{
+					UnityEngine.Object.Instantiate(bugAdv, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+				}
+			}
+			yield return new WaitForSeconds(SpawnGap);
+			NewSpawn();
+		}
+	}
+
+	public virtual void NewSpawn()
+	{
+		StartCoroutine(Spawn());
+	}
+
+	public virtual void Update()
+	{
+		base.transform.Rotate(new Vector3(0f, 10f, 0f) * Time.deltaTime);
+	}
+
+	/// <summary>
+	/// Turned on and off by message or by direct call, and can be switched back.
+	/// </summary>
+	public virtual void AdvancedOn()
+	{
+		Advanced = true;
+	}
+
+	public virtual void AdvancedOff()
+	{
+		Advanced = false;
+	}
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is global, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from a fresh engine and builds its objects as a level holds them.
+public abstract class EngineTest
+{
+	protected EngineTest()
+	{
+		Engine.Reset();
+		KongregateAPI.username = "Guest";
+	}
+
+	protected static void Load(Action build)
+	{
+		Engine.Levels["test"] = build;
+		Engine.Load("test");
+	}
+
+	protected static T Add<T>(string name, string tag = "Untagged", Transform parent = null) where T : Component
+	{
+		var g = new GameObject(name) { tag = tag };
+		g.transform.parent = parent;
+		return g.AddComponent<T>();
+	}
+
+	protected static bool Shows(string text) => Engine.Gui.Any(g => g.Text == text);
+}

@@ -21,12 +21,15 @@ public abstract class EngineTest
 		Engine.Load("test");
 	}
 
-	protected static T Add<T>(string name, string tag = "Untagged", Transform parent = null) where T : Component
+	protected static GameObject Make(string name, string tag = "Untagged", Transform parent = null)
 	{
 		var g = new GameObject(name) { tag = tag };
 		g.transform.parent = parent;
-		return g.AddComponent<T>();
+		return g;
 	}
+
+	protected static T Add<T>(string name, string tag = "Untagged", Transform parent = null) where T : Component =>
+		Make(name, tag, parent).AddComponent<T>();
 
 	protected static bool Shows(string text) => Engine.Gui.Any(g => g.Text == text);
 }

@@ -45,7 +45,7 @@ public class RaycastBullet:MonoBehaviour{
 							// Parenting the decal makes it move with the hit object.
 							placedecal.transform.parent=hit.transform;
 	}
-						hit.collider.BroadcastMessage("ApplyDamage");
+						hit.collider.BroadcastMessage("ApplyDamageBullet");
 						}
 					
 						else if (hit.collider.gameObject.tag == "Corpse") {

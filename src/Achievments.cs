@@ -45,7 +45,7 @@ public class Achievments : MonoBehaviour
 		{
 			Swarmed = true;
 			object source = UnityEngine.Object.Instantiate(swarmedachiev, transform.position, transform.rotation);
-			KongregateAPI.BroadcastMessage("SubmitStatistic", "AchievmentSwarmed", SendMessageOptions.DontRequireReceiver);
+			KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentSwarmed", 1);
 		}
 	}
 
@@ -56,12 +56,12 @@ public class Achievments : MonoBehaviour
 	{
 		Roadrage = true;
 		object source = UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
-		KongregateAPI.BroadcastMessage("SubmitStatistic", "AchievmentRoadRage", SendMessageOptions.DontRequireReceiver);
+		KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentRoadRage", 1);
 	}
 
 	public virtual void SubmitKills(int kills)
 	{
-		KongregateAPI.BroadcastMessage("SubmitStatistic", "Kills", (SendMessageOptions)kills);
+		KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("Kills", kills);
 	}
 
 	public virtual void Main()

@@ -39,7 +39,7 @@ public class DeathSubmitScript : MonoBehaviour
 		if (GUI.Button(new Rect((float)((Screen.width - boxWidth) / 2), (float)((Screen.height + 80) / 2), 150f, 20f), "Return To Menu"))
 		{
 			// Kills are submitted to the Kongregate object before the menu scene is loaded.
-			kongregateAPI.BroadcastMessage("SubmitStatistic", "Kills", (SendMessageOptions)killCounter.kills);
+			kongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("Kills", killCounter.kills);
 			AchievmentControl.BroadcastMessage("UnlockSwarmed");
 			Application.LoadLevel("menu");
 			control.audio.Stop();

@@ -34,10 +34,10 @@ public class KillCounter:MonoBehaviour{
 		
 	}
 	/// <summary>
-	/// Sends the current total to every Submit receiver under the achievement object.
+	/// Sends the current total to every SubmitKills receiver under the achievement object.
 	/// </summary>
 	public void SendKills(){
-		achievmentcontrol.BroadcastMessage("Submit", kills);
+		achievmentcontrol.BroadcastMessage("SubmitKills", kills);
 	}
 	void Awake() {
 		 // Keeps the count alive across scene loads.

@@ -101,7 +101,6 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 

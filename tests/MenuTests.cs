@@ -23,7 +23,7 @@ public class MenuTests : EngineTest
 		Engine.Frame();
 		Assert.True(Screen.showCursor);
 		Assert.Equal(0.015f, RenderSettings.ambientLight.r);
-		Assert.True(Shows("SWARM"));
+		Assert.Contains(Engine.Gui, g => g.Kind == "Box" && g.Rect.Equals(new Rect(325, 25, 150, 30)));
 		Engine.Click("Instructions");
 		Engine.Frame();
 		Assert.Contains(Engine.Gui, g => g.Kind == "TextArea" && g.Text.StartsWith("Use WASD"));

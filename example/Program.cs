@@ -23,12 +23,11 @@ static class Program
 		return g;
 	}
 
-	static T Box<T>(GameObject g, Vector3 size, bool trigger = false) where T : Collider
+	static void Box(GameObject g, Vector3 size, bool trigger = false)
 	{
 		var box = g.AddComponent<BoxCollider>();
 		box.size = size;
 		box.isTrigger = trigger;
-		return g.GetComponent<T>();
 	}
 
 	static Transform Effect(string name, float seconds, params Type[] components)
@@ -52,7 +51,7 @@ static class Program
 	static Transform Bug(string name, Type ai)
 	{
 		var bug = Prefab(name, "Bug", typeof(Rigidbody), typeof(Animation), ai);
-		Box<Collider>(bug, Vector3.one);
+		Box(bug, Vector3.one);
 		var gore = Effect("Gore", 3, typeof(Rigidbody));
 		var splatter = Effect("Splatter", 2);
 		var sound = Effect("Splat", 1, typeof(AudioSource), typeof(AudioPitchRandomizer));
@@ -66,9 +65,9 @@ static class Program
 		var spitter = bug.GetComponent<Bug03AI>();
 		var acid = Effect("AcidSplatter", 3, typeof(GroundSplatter));
 		acid.tag = "Acid";
-		Box<Collider>(acid.gameObject, new Vector3(2, 1, 2), true);
+		Box(acid.gameObject, new Vector3(2, 1, 2), true);
 		var ball = Effect("AcidBall", 3, typeof(Rigidbody), typeof(AcidBallScript));
-		Box<Collider>(ball.gameObject, new Vector3(0.3f, 0.3f, 0.3f));
+		Box(ball.gameObject, new Vector3(0.3f, 0.3f, 0.3f));
 		ball.GetComponent<AcidBallScript>().acidSplatter = acid;
 		(spitter.gore, spitter.splatter, spitter.splatterSound, spitter.acidSplatter, spitter.acidProjectile) = (gore, splatter, sound, acid, ball);
 		spitter.acidSpawn = Make("AcidSpawn", parent: bug.transform, position: new Vector3(0, 0, 1)).transform;
@@ -77,13 +76,13 @@ static class Program
 
 	static void Scene()
 	{
-		Box<Collider>(Make("Ground", "Solid", position: new Vector3(0, -0.5f, 0)), new Vector3(400, 1, 400));
+		Box(Make("Ground", "Solid", position: new Vector3(0, -0.5f, 0)), new Vector3(400, 1, 400));
 		Make("Main Camera", "MainCamera", components: new[] { typeof(Camera), typeof(LockOntoObject) });
 		Make("CONTROL", components: new[] { typeof(AudioSource), typeof(PauseGame) });
 		Make("KillCounter", components: typeof(KillCounter));
 
 		var apc = Make("APC", "Player", null, new Vector3(0, 1, 0), typeof(Rigidbody));
-		Box<Collider>(apc, new Vector3(2, 1.2f, 4));
+		Box(apc, new Vector3(2, 1.2f, 4));
 		var car = apc.AddComponent<Car>();
 		var wheels = new[] { "FrontLeft", "FrontRight", "BackLeft", "BackRight" }.Select((n, i) =>
 			Make(n + "Wheel", parent: apc.transform, position: new Vector3(i % 2 == 0 ? -0.7f : 0.7f, 0.6f, i < 2 ? 1.4f : -1.4f))).ToArray();
@@ -91,7 +90,7 @@ static class Program
 		(car.FrontLeftWheel, car.FrontRightWheel) = (wheels[0].AddComponent<WheelCollider>(), wheels[1].AddComponent<WheelCollider>());
 		(car.FrontLeftWheelObj, car.FrontRightWheelObj, car.BackLeftWheelObj, car.BackRightWheelObj) = (wheels[0].transform, wheels[1].transform, wheels[2].transform, wheels[3].transform);
 		var ram = Make("RamCollider", "RamCollider", apc.transform, new Vector3(0, 0.4f, 2.5f));
-		Box<Collider>(ram, new Vector3(2, 0.4f, 1), true);
+		Box(ram, new Vector3(2, 0.4f, 1), true);
 		car.RamCollider = ram.transform;
 
 		var wreck = Prefab("Wreck", "Player", typeof(DeathScript));
@@ -101,7 +100,7 @@ static class Program
 		var spawn = Make("BulletSpawn", parent: turret.transform, position: new Vector3(0, 2, 1.5f));
 		var gun = apc.AddComponent<MachinegunScript>();
 		var bullet = Prefab("Bullet", "Bullet", typeof(Rigidbody), typeof(BulletScript));
-		Box<Collider>(bullet, new Vector3(0.2f, 0.2f, 0.2f));
+		Box(bullet, new Vector3(0.2f, 0.2f, 0.2f));
 		bullet.AddComponent<DestoryAfterTime>().timeOut = 2;
 		(bullet.GetComponent<BulletScript>().bulletDust, bullet.GetComponent<BulletScript>().bulletBlood) = (Effect("Dust", 1).gameObject, Effect("Blood", 1).gameObject);
 		gun.projectile = bullet.GetComponent<Rigidbody>();
@@ -110,10 +109,10 @@ static class Program
 		gun.machineGunshot = Make("Gunshot", parent: apc.transform, components: typeof(AudioSource)).transform;
 
 		var rocket = Prefab("Rocket", "Untagged", typeof(Rigidbody), typeof(RocketScript));
-		Box<Collider>(rocket, new Vector3(0.3f, 0.3f, 0.3f));
+		Box(rocket, new Vector3(0.3f, 0.3f, 0.3f));
 		var trail = Make("Trail", parent: rocket.transform, components: typeof(ParticleEmitter));
 		var explosion = Prefab("Explosion", "ExplosionPlayer", typeof(ExplosionDamage));
-		Box<Collider>(explosion, new Vector3(8, 4, 8), true);
+		Box(explosion, new Vector3(8, 4, 8), true);
 		rocket.GetComponent<RocketScript>().playerExplosion = explosion;
 		apc.AddComponent<RocketLauncherScript>().projectile = rocket.GetComponent<Rigidbody>();
 
@@ -125,7 +124,7 @@ static class Program
 		var ring03 = ring.AddComponent<SpawnRingBug03>();
 		(ring03.bug01, ring03.bugAdv, ring03.SpawnGap) = (Bug("Bug01", typeof(Bug01AI)), Bug("Bug03", typeof(Bug03AI)), 4);
 		var ammo = Prefab("AmmoBox", "AmmoBox", typeof(AmmoBoxScript));
-		Box<Collider>(ammo, Vector3.one, true);
+		Box(ammo, Vector3.one, true);
 		var ammoRing = ring.AddComponent<SpawnRingAmmoPickup>();
 		(ammoRing.bug01, ammoRing.SpawnGap) = (ammo.transform, 10);
 	}

@@ -249,23 +249,16 @@ namespace UnityEngine
 					if (!a.Overlaps(b, out Vector3 point, out Vector3 normal)) continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger, entered = !overlaps.Contains((a, b));
-					if (trigger && entered)
-					{
-						Message(a.gameObject, "OnTriggerEnter", new object[] { b }, SendMessageOptions.DontRequireReceiver, false);
-						Message(b.gameObject, "OnTriggerEnter", new object[] { a }, SendMessageOptions.DontRequireReceiver, false);
-					}
-					else if (trigger)
-					{
-						Message(a.gameObject, "OnTriggerStay", new object[] { b }, SendMessageOptions.DontRequireReceiver, false);
-						Message(b.gameObject, "OnTriggerStay", new object[] { a }, SendMessageOptions.DontRequireReceiver, false);
-					}
-					else if (entered)
-					{
-						Message(a.gameObject, "OnCollisionEnter", new object[] { new Collision(b, point, normal) }, SendMessageOptions.DontRequireReceiver, false);
-						Message(b.gameObject, "OnCollisionEnter", new object[] { new Collision(a, point, -normal) }, SendMessageOptions.DontRequireReceiver, false);
-					}
+					if (trigger) Both(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay", b, a);
+					else if (entered) Both(a, b, "OnCollisionEnter", new Collision(b, point, normal), new Collision(a, point, -normal));
 				}
 			overlaps = now;
+		}
+
+		static void Both(Collider a, Collider b, string message, object toA, object toB)
+		{
+			Message(a.gameObject, message, new[] { toA }, SendMessageOptions.DontRequireReceiver, false);
+			Message(b.gameObject, message, new[] { toB }, SendMessageOptions.DontRequireReceiver, false);
 		}
 	}
 }

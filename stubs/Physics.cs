@@ -31,6 +31,8 @@ namespace UnityEngine
 			max = center + half;
 		}
 
+		internal static Vector3 Axis(int i) => new Vector3(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0);
+
 		// The contact is the middle of the shared box; the normal points out of the other box along the shallowest axis.
 		internal bool Overlaps(Collider other, out Vector3 point, out Vector3 normal)
 		{
@@ -46,8 +48,7 @@ namespace UnityEngine
 				if (high - low < least)
 				{
 					least = high - low;
-					var axis = new Vector3(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0);
-					normal = amin[i] + amax[i] >= bmin[i] + bmax[i] ? axis : -axis;
+					normal = amin[i] + amax[i] >= bmin[i] + bmax[i] ? Axis(i) : -Axis(i);
 				}
 				middle[i] = (low + high) / 2;
 			}
@@ -139,7 +140,7 @@ namespace UnityEngine
 					if (Math.Min(t1, t2) > enter)
 					{
 						enter = Math.Min(t1, t2);
-						normal = new Vector3(i == 0 ? 1 : 0, i == 1 ? 1 : 0, i == 2 ? 1 : 0) * -Math.Sign(direction[i]);
+						normal = Collider.Axis(i) * -Math.Sign(direction[i]);
 					}
 					exit = Math.Min(exit, Math.Max(t1, t2));
 				}

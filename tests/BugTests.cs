@@ -19,10 +19,7 @@ public class BugTests : EngineTest
 			apc.gameObject.AddComponent<BoxCollider>();
 			Make("Spawning Ring");
 			counter = Add<KillCounter>("KillCounter");
-			bug = (MonoBehaviour)Make("Bug", "Bug").AddComponent(ai);
-			bug.gameObject.AddComponent<Rigidbody>();
-			bug.gameObject.AddComponent<BoxCollider>();
-			bug.gameObject.AddComponent<Animation>();
+			bug = Bug(ai, "Bug", "Bug");
 			(bug.transform.position, bug.transform.rotation) = (at, Quaternion.LookRotation(-at));
 			foreach (var f in ai.GetFields().Where(f => f.FieldType == typeof(Transform) && f.Name != "target"))
 				f.SetValue(bug, Engine.Prefab(f.Name).AddComponent<Rigidbody>().transform);

@@ -31,5 +31,15 @@ public abstract class EngineTest
 	protected static T Add<T>(string name, string tag = "Untagged", Transform parent = null) where T : Component =>
 		Make(name, tag, parent).AddComponent<T>();
 
+	// A bug's body as a level holds it: a rigidbody, a box and its animation.
+	protected static MonoBehaviour Bug(Type ai, string name, string tag)
+	{
+		var bug = (MonoBehaviour)Make(name, tag).AddComponent(ai);
+		bug.gameObject.AddComponent<Rigidbody>();
+		bug.gameObject.AddComponent<BoxCollider>();
+		bug.gameObject.AddComponent<Animation>();
+		return bug;
+	}
+
 	protected static bool Shows(string text) => Engine.Gui.Any(g => g.Text == text);
 }

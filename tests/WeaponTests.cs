@@ -29,10 +29,7 @@ public class WeaponTests : EngineTest
 			gun.bulletSpawnPoint = apc.transform;
 			gun.overheatParticles = Add<ParticleEmitter>("Overheat").transform;
 			gun.machineGunshot = Add<AudioSource>("Shot").transform;
-			bug = Add<Bug01AI>("Bug", "Bug");
-			bug.gameObject.AddComponent<Rigidbody>();
-			bug.gameObject.AddComponent<BoxCollider>();
-			bug.gameObject.AddComponent<Animation>();
+			bug = (Bug01AI)Bug(typeof(Bug01AI), "Bug", "Bug");
 			(bug.transform.position, bug.transform.rotation) = (new Vector3(0, 0, bugDistance), Quaternion.Euler(0, 180, 0));
 		});
 	}
@@ -166,10 +163,7 @@ public class WeaponTests : EngineTest
 	{
 		Load(() =>
 		{
-			bug = Add<Bug01AI>("Enemy", "Enemy");
-			bug.gameObject.AddComponent<Rigidbody>();
-			bug.gameObject.AddComponent<BoxCollider>();
-			bug.gameObject.AddComponent<Animation>();
+			bug = (Bug01AI)Bug(typeof(Bug01AI), "Enemy", "Enemy");
 			(bug.transform.position, bug.target) = (new Vector3(0, 0, 5), Make("Nest").transform);
 			var shot = Add<RaycastBullet>("Shot");
 			(shot.sparks, shot.bulletholeBlood) = (Engine.Prefab("Spark").transform, Engine.Prefab("Decal").transform);

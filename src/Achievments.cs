@@ -50,13 +50,16 @@ public class Achievments : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unlike Swarmed, this has no guard, so each call shows and submits again.
+	/// As with Swarmed, the flag makes Road Rage show and submit only once per run.
 	/// </summary>
 	public virtual void UnlockRoadRage()
 	{
-		Roadrage = true;
-		object source = UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
-		KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentRoadRage", 1);
+		if (!Roadrage)
+		{
+			Roadrage = true;
+			object source = UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
+			KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentRoadRage", 1);
+		}
 	}
 
 	public virtual void SubmitKills(int kills)

@@ -30,9 +30,9 @@ public class DeathSubmitScript : MonoBehaviour
 		GameObject control = GameObject.Find("CONTROL");
 		GameObject kongregateAPI = GameObject.FindWithTag("Kongregate");
 		KillCounter killCounter = null;
-		// The kill counter is read from this same game object, so it must carry a KillCounter
-		// component.
-		killCounter = (KillCounter)GetComponent("KillCounter");
+		// The kill counter is read from the level's object named KillCounter, where the bugs count
+		// their kills.
+		killCounter = (KillCounter)GameObject.Find("KillCounter").GetComponent("KillCounter");
 		// Layout matches the other death screen: the button sits 40 pixels below the screen's
 		// vertical centre.
 		GUI.Box(new Rect((float)((Screen.width - boxWidth) / 2), 50f, (float)boxWidth, 25f), "Destroyed");

@@ -81,6 +81,8 @@ public class PortalTests : EngineTest
 		counter.BroadcastMessage("AddKillRam");
 		Engine.Frame();
 		Assert.Equal((1, 1), (Banners("RoadRage"), Submitted("AchievmentRoadRage", 1)));
+		Engine.Frame();
+		Assert.Equal((1, 1), (Banners("RoadRage"), Submitted("AchievmentRoadRage", 1)));
 		Engine.Load("menu");
 		Assert.NotNull(GameObject.Find("KillCounter"));
 	}
@@ -121,16 +123,19 @@ public class PortalTests : EngineTest
 	}
 
 	[Fact]
-	public void DeathSubmitScriptSubmitsTheKillsOfItsOwnCounter()
+	public void DeathSubmitScriptSubmitsTheKillsOfTheLevelsCounter()
 	{
-		var screen = Add<KillCounter>("Screen", "Player");
-		screen.gameObject.AddComponent<DeathSubmitScript>();
-		screen.kills = 5;
+		Add<DeathSubmitScript>("Wreck", "Player");
+		counter.kills = 23;
+		music.Play();
 		Connect();
 		Engine.Frame();
 		Engine.Click("Return To Menu");
 		Engine.Frame();
-		Assert.Equal((1, 0, 1), (Submitted("Kills", 5), Submitted("Kills", 0), Submitted("AchievmentSwarmed", 1)));
+		Assert.Equal((1, 1), (Submitted("Kills", 23), Submitted("AchievmentSwarmed", 1)));
 		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.False(music.isPlaying);
+		Engine.Frame();
+		Assert.False(Shows("Destroyed"));
 	}
 }

@@ -41,6 +41,7 @@ static class Program
 	{
 		Make("Start", components: typeof(StartScene));
 		Make("KongregateAPI", "Kongregate", components: typeof(KongregateAPI));
+		Make("KillCounter", components: typeof(KillCounter));
 		var achievements = Make("AchievmentControl", components: typeof(Achievments)).GetComponent<Achievments>();
 		achievements.swarmedachiev = Prefab("Swarmed", "Untagged", typeof(Achievment_Swarmed));
 		achievements.swarmedachiev.GetComponent<Achievment_Swarmed>().icon = new Texture2D(64, 64);
@@ -56,9 +57,16 @@ static class Program
 		var splatter = Effect("Splatter", 2);
 		var sound = Effect("Splat", 1, typeof(AudioSource), typeof(AudioPitchRandomizer));
 		var ground = Effect("GroundSplatter", 10, typeof(GroundSplatter));
-		if (ai == typeof(Bug01AI))
+		if (ai == typeof(Bug02AI))
 		{
-			var b = bug.GetComponent<Bug01AI>();
+			var blast = Prefab("BugExplosion", "Explosion", typeof(ExplosionDamage));
+			Box(blast, new Vector3(4, 2, 4), true);
+			bug.GetComponent<Bug02AI>().deadEffect = blast.transform;
+			return bug.transform;
+		}
+		if (ai != typeof(Bug03AI))
+		{
+			dynamic b = bug.GetComponent(ai);
 			(b.gore, b.splatter, b.splatterGround, b.splatterSound) = (gore, splatter, ground, sound);
 			return bug.transform;
 		}
@@ -79,9 +87,9 @@ static class Program
 		Box(Make("Ground", "Solid", position: new Vector3(0, -0.5f, 0)), new Vector3(400, 1, 400));
 		Make("Main Camera", "MainCamera", components: new[] { typeof(Camera), typeof(LockOntoObject) });
 		Make("CONTROL", components: new[] { typeof(AudioSource), typeof(PauseGame) });
-		Make("KillCounter", components: typeof(KillCounter));
 
 		var apc = Make("APC", "Player", null, new Vector3(0, 1, 0), typeof(Rigidbody));
+		apc.GetComponent<Rigidbody>().mass = 20000;
 		Box(apc, new Vector3(2, 1.2f, 4));
 		var car = apc.AddComponent<Car>();
 		var wheels = new[] { "FrontLeft", "FrontRight", "BackLeft", "BackRight" }.Select((n, i) =>
@@ -121,8 +129,12 @@ static class Program
 			Make("BugSpawner" + i, "BugSpawner", ring.transform, Quaternion.Euler(0, 90 * i, 0) * new Vector3(0, 0.5f, 15) + ring.transform.position);
 		var ring01 = ring.AddComponent<SpawnRingBug01>();
 		(ring01.bug01, ring01.SpawnGap) = (Bug("Bug01", typeof(Bug01AI)), 3);
+		var ring02 = ring.AddComponent<SpawnRingBug02>();
+		(ring02.bug01, ring02.SpawnGap) = (Bug("Bug02", typeof(Bug02AI)), 6);
 		var ring03 = ring.AddComponent<SpawnRingBug03>();
 		(ring03.bug01, ring03.bugAdv, ring03.SpawnGap) = (Bug("Bug01", typeof(Bug01AI)), Bug("Bug03", typeof(Bug03AI)), 4);
+		var ring04 = ring.AddComponent<SpawnRingBug04>();
+		(ring04.bug01, ring04.SpawnGap) = (Bug("Bug04", typeof(Bug04AI)), 30);
 		var ammo = Prefab("AmmoBox", "AmmoBox", typeof(AmmoBoxScript));
 		Box(ammo, Vector3.one, true);
 		var ammoRing = ring.AddComponent<SpawnRingAmmoPickup>();
@@ -160,6 +172,7 @@ static class Program
 		Console.WriteLine("Level: " + Application.loadedLevelName);
 
 		var apc = GameObject.Find("APC");
+		var body = apc.GetComponent<Rigidbody>();
 		Engine.Axes["Vertical"] = 1;
 		Engine.Buttons.UnionWith(new[] { "Fire1", "Fire2" });
 		for (int frame = 1; apc && frame <= 50 * 180; frame++)
@@ -168,6 +181,8 @@ static class Program
 			if (frame == 50 * 30) { Engine.Axes.Clear(); Engine.Buttons.Clear(); }
 			Engine.MousePosition = Aim();
 			Engine.Frame();
+			// The stand-in has no gravity, so the ground's part is played here: it holds the car down after a barge.
+			(body.position, body.velocity) = (new Vector3(body.position.x, 1, body.position.z), new Vector3(body.velocity.x, 0, body.velocity.z));
 			if (frame % 250 == 0) Print($"{frame / 50,3} s");
 		}
 		Engine.Frame();

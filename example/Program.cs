@@ -53,10 +53,6 @@ static class Program
 	{
 		var bug = Prefab(name, "Bug", typeof(Rigidbody), typeof(Animation), ai);
 		Box(bug, Vector3.one);
-		var gore = Effect("Gore", 3, typeof(Rigidbody));
-		var splatter = Effect("Splatter", 2);
-		var sound = Effect("Splat", 1, typeof(AudioSource), typeof(AudioPitchRandomizer));
-		var ground = Effect("GroundSplatter", 10, typeof(GroundSplatter));
 		if (ai == typeof(Bug02AI))
 		{
 			var blast = Prefab("BugExplosion", "Explosion", typeof(ExplosionDamage));
@@ -64,6 +60,10 @@ static class Program
 			bug.GetComponent<Bug02AI>().deadEffect = blast.transform;
 			return bug.transform;
 		}
+		var gore = Effect("Gore", 3, typeof(Rigidbody));
+		var splatter = Effect("Splatter", 2);
+		var sound = Effect("Splat", 1, typeof(AudioSource), typeof(AudioPitchRandomizer));
+		var ground = Effect("GroundSplatter", 10, typeof(GroundSplatter));
 		if (ai != typeof(Bug03AI))
 		{
 			dynamic b = bug.GetComponent(ai);

@@ -13,8 +13,8 @@ public class BulletScript : MonoBehaviour
 	public GameObject bulletBlood;
 
 	/// <summary>
-	/// Every contact is handled in turn, and each one spawns an effect and requests destroy;
-	/// destruction is deferred, so several effects can appear from one hit.
+	/// The first contact spawns an effect, sends the damage and requests destroy, so one hit
+	/// counts once.
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision hit)
 	{
@@ -38,6 +38,7 @@ public class BulletScript : MonoBehaviour
 				UnityEngine.Object.Instantiate(bulletDust, contacts[index].point, Quaternion.FromToRotation(Vector3.up, contacts[index].normal));
 				UnityEngine.Object.Destroy(this.gameObject);
 			}
+			break;
 		}
 	}
 

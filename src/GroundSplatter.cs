@@ -6,12 +6,11 @@ public class GroundSplatter:MonoBehaviour{
 	{
 	
 		RaycastHit hit;
-		// This writes a raw quaternion component, not an angle in degrees, so the visible spin is
-		// not a 1–360 degree turn.
+		// A random turn of 1 to 359 degrees about the vertical axis.
 		int spin = Random.Range(1,360);
-		Quaternion rotation = transform.rotation;
+		Vector3 rotation = transform.eulerAngles;
 		rotation.y = spin;
-		transform.rotation = rotation;
+		transform.eulerAngles = rotation;
 		// Integer Range has an exclusive upper bound, so width and length are 1 or 2.
 		int width = Random.Range(1,3);
 		Vector3 scale = transform.localScale;

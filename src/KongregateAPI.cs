@@ -40,10 +40,9 @@ public class KongregateAPI:MonoBehaviour{
 	}
 	void Awake (){
 		var otherMainScriptExists= false;
-		// The loop skips the last element of the array, so that instance is never checked for
-		// primaryScript.
+		// This instance is in the array too, but its primaryScript is not set yet.
 		var existingKongregateAPI = FindObjectsOfType(typeof(KongregateAPI)) as KongregateAPI[];
-		for(int i = 0; i <existingKongregateAPI.Length-1; i++){
+		for(int i = 0; i <existingKongregateAPI.Length; i++){
 			if (existingKongregateAPI[i].primaryScript)
 				otherMainScriptExists=true;
 		}

@@ -30,14 +30,13 @@ public class MachinegunScript:MonoBehaviour{
 		// takes about 50 frames of continuous fire.
 		if (!(heat <= 0)) heat -= 1; //Heat Dissapation Loop
 		
-		if (!(heat <= maxHeat)){
+		// The cooldown coroutine starts once, on the frame the gun overheats.
+		if (!(heat <= maxHeat) && !Overheated){
+		StartCoroutine(HeatCooldown());
 		Overheated=true;
 		overheatParticles.particleEmitter.emit=true;
 		}
 		
-		// A new coroutine starts every frame while overheated, so several reset heat after
-		// cooldownHeat seconds.
-		if (Overheated == true) StartCoroutine(HeatCooldown());
 		
 		
 		if (Input.GetButton ("Fire1")) {

@@ -24,8 +24,7 @@ public class SpawnRingAmmoPickup : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		// Spawn points are all objects tagged "BugSpawner". There must be at least four, because
-		// index 3 can be chosen.
+		// Spawn points are all objects tagged "BugSpawner"; there must be at least one.
 		spawnArray = (UnityScript.Lang.Array)GameObject.FindGameObjectsWithTag("BugSpawner");
 		StartCoroutine(FirstSpawn());
 	}
@@ -41,8 +40,8 @@ public class SpawnRingAmmoPickup : MonoBehaviour
 	{
 		checked
 		{
-			// Integer range excludes 4, so only entries 1, 2 or 3 are used.
-			int randomNumber = UnityEngine.Random.Range(1, 4);
+			// Integer range excludes the length, so any entry can be used.
+			int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 			UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
 			yield return new WaitForSeconds(SpawnGap);
 			// Starts a fresh coroutine after each wait, which keeps exactly one spawn chain

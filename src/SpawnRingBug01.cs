@@ -34,8 +34,8 @@ public class SpawnRingBug01 : MonoBehaviour
 			// The count comes from the last Update, so it can be one frame stale.
 			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
 			{
-				// Picks entry 1, 2 or 3, so at least four tagged spawners are needed.
-				int randomNumber = UnityEngine.Random.Range(1, 4);
+				// Picks any of the tagged spawners.
+				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 				RaycastHit hitInfo = default(RaycastHit);
 				// Casts 100 units straight down. With no hit, nothing spawns this round but the
 				// timer still runs.

@@ -34,8 +34,8 @@ public class SpawnRingBug02 : MonoBehaviour
 			// bugCount is never refreshed here, so the cap holds only if something else fills it.
 			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
 			{
-				// Entries 1 to 3 only, so four or more tagged spawners are required.
-				int randomNumber = UnityEngine.Random.Range(1, 4);
+				// Any of the tagged spawners.
+				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 				UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
 			}
 			yield return new WaitForSeconds(SpawnGap);

@@ -38,8 +38,8 @@ public class SpawnRingBug03 : MonoBehaviour
 			// The cap compares against bugCount, which this class never updates itself.
 			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
 			{
-				// Chooses entry 1, 2 or 3. Fewer than four tagged spawners fails the index.
-				int randomNumber = UnityEngine.Random.Range(1, 4);
+				// Chooses any of the tagged spawners.
+				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 				// The flag is read at each spawn, so a switch takes effect on the next gap.
 				if (!Advanced)
 				{

@@ -43,8 +43,8 @@ public class SpawnRingBug04 : MonoBehaviour
 		bool isOn = true;
 		checked
 		{
-			// Index 1 to 3. All extras reuse this same spawner.
-			int randomNumber = UnityEngine.Random.Range(1, 4);
+			// Any spawner. All extras reuse this same spawner.
+			int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 			UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
 			// With both switches on, each gap gives three enemies stacked at one point.
 			if (Centurion == isOn)

@@ -20,6 +20,8 @@ namespace UnityScript.Lang
 		}
 
 		public object this[int index] { get => items[index]; set => items[index] = value; }
+
+		public int length => items.Count;
 	}
 
 	public static class Extensions

@@ -7,7 +7,7 @@ public class RingTests : EngineTest
 {
 	GameObject ring;
 
-	// The ring at the origin holds four spawners on a line out from its centre, 10 apart, above the ground.
+	// The ring at the origin holds a single spawner, 10 out from its centre, above the ground.
 	void LoadRing(bool ground, params Type[] rings)
 	{
 		Load(() =>
@@ -15,7 +15,7 @@ public class RingTests : EngineTest
 			if (ground) Add<BoxCollider>("Ground", "Solid").transform.localScale = new Vector3(200, 1, 200);
 			ring = Make("Spawning Ring");
 			ring.transform.position = new Vector3(0, 1, 0);
-			for (int i = 0; i < 4; i++) Make("Spawner", "BugSpawner", ring.transform).transform.position = new Vector3(0, 1, 10 * i);
+			Make("Spawner", "BugSpawner", ring.transform).transform.position = new Vector3(0, 1, 10);
 			foreach (var type in rings)
 			{
 				dynamic spawner = ring.AddComponent(type);
@@ -30,7 +30,7 @@ public class RingTests : EngineTest
 	static GameObject[] Bugs(string name = null) => GameObject.FindGameObjectsWithTag("Bug").Where(b => name == null || b.name == name).ToArray();
 
 	[Fact]
-	public void RingSpawnsAtSpawners1To3EachGapAndTurns()
+	public void RingSpawnsAtItsOnlySpawnerEachGapAndTurns()
 	{
 		LoadRing(true, typeof(SpawnRingBug01));
 		Assert.Single(Bugs());

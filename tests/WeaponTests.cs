@@ -107,7 +107,13 @@ public class WeaponTests : EngineTest
 		Engine.Frames(50);
 		Assert.False(gun.Overheated || gun.overheatParticles.particleEmitter.emit);
 		Assert.Equal(0, gun.heat);
+		Engine.Buttons.Add("Fire1");
+		Engine.Frames(60);
+		Assert.True(gun.Overheated);
+		Engine.Buttons.Clear();
+		Engine.Frames(60);
 
+		shots = GameObject.FindGameObjectsWithTag("Bullet").Length;
 		gun.BroadcastMessage("PauseStart");
 		Engine.Buttons.Add("Fire1");
 		Engine.Frames(20);

@@ -42,10 +42,10 @@ public class DrivingTests : EngineTest
 	[Fact]
 	public void TheSimpleCarDrivesTheSameWay()
 	{
-		h simple = null;
+		SimpleCar simple = null;
 		Load(() =>
 		{
-			simple = Add<Rigidbody>("APC").gameObject.AddComponent<h>();
+			simple = Add<Rigidbody>("APC").gameObject.AddComponent<SimpleCar>();
 			simple.FrontLeftWheel = Add<WheelCollider>("FL", parent: simple.transform);
 			simple.FrontRightWheel = Add<WheelCollider>("FR", parent: simple.transform);
 		});

@@ -1,7 +1,7 @@
 using UnityEngine;
 [System.Serializable]
 
-public class h:MonoBehaviour{
+public class SimpleCar:MonoBehaviour{
 	public WheelCollider FrontLeftWheel;
 	public WheelCollider FrontRightWheel;
 	public float EngineTorque = 600.0f;

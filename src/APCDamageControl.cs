@@ -27,7 +27,7 @@ public class APCDamageControl : MonoBehaviour
 		}
 		// The cooldown drops by one per frame, not per second, so 5 lasts five frames whatever the
 		// frame rate.
-		this.acidCooldown = (System.Single)(checked(this.acidCooldown - 1));
+		this.acidCooldown -= 1;
 		if (this.health < 1)
 		{
 			// Destroy takes effect at frame end, so the wreck and PlayerDeath happen in this frame
@@ -51,33 +51,33 @@ public class APCDamageControl : MonoBehaviour
 	
 	public virtual void SpiderBite ()
 	{
-		this.health = (System.Int32)(checked(this.health - 2));
+		this.health -= 2;
 	}
 	
 	public virtual void BruteBarge ()
 	{
-		this.health = (System.Int32)(checked(this.health - 10));
+		this.health -= 10;
 	}
 	
 	public virtual void OnTriggerEnter ( Collider other )
 	{
-		if(((UnityEngine.Component)other).collider.tag == "AmmoBox")
+		if(other.collider.tag == "AmmoBox")
 		{	
-			((UnityEngine.Component)other).collider.BroadcastMessage("AmmoPickup");
-			this.health = (System.Int32)(checked(this.health + 25));
+			other.collider.BroadcastMessage("AmmoPickup");
+			this.health += 25;
 		}	
-		if(((UnityEngine.Component)other).tag == "Explosion")
+		if(other.tag == "Explosion")
 		{	
-			this.health = (System.Int32)(checked(this.health - 20));
+			this.health -= 20;
 		}
 	}
 	
 	public virtual void OnTriggerStay ( Collider other )
 	{
 		// Acid costs 1 armour at most once per five frames while overlapping.
-		if(((UnityEngine.Component)other).tag == "Acid" && !(acidCooldown >= 1))
+		if(other.tag == "Acid" && !(acidCooldown >= 1))
 		{	
-			this.health = (System.Int32)(checked(this.health - 1));
+			this.health -= 1;
 			this.acidCooldown = 5f;
 		}
 	}
@@ -85,6 +85,6 @@ public class APCDamageControl : MonoBehaviour
 	public virtual void OnGUI ()
 	{
 		// Centres the gauge: with a 1920 wide screen and boxWidth 150 it sits at x 885.
-		UnityEngine.GUI.Box(new UnityEngine.Rect((System.Single)(checked(UnityEngine.Screen.width - this.boxWidth) / 2), 50f, this.boxWidth, 25f), "Armour Status: " + this.health + "%");
+		UnityEngine.GUI.Box(new UnityEngine.Rect((UnityEngine.Screen.width - this.boxWidth) / 2, 50f, this.boxWidth, 25f), "Armour Status: " + this.health + "%");
 	}
 }

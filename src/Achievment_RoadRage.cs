@@ -25,7 +25,7 @@ public class Achievment_RoadRage : MonoBehaviour
 	{
 		if (display == true)
 		{
-			GUI.Box(new Rect((float)((Screen.width - 300) / 2), (float)(Screen.height - 100), 300f, 80f), new GUIContent("Achievment Unlocked: ROAD RAGE", icon));
+			GUI.Box(new Rect((Screen.width - 300) / 2, Screen.height - 100, 300f, 80f), new GUIContent("Achievment Unlocked: ROAD RAGE", icon));
 			// OnGUI runs several times a frame, so many timers start; the first to end after 4
 			// seconds removes the banner.
 			StartCoroutine(Timer());

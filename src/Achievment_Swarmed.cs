@@ -24,7 +24,7 @@ public class Achievment_Swarmed : MonoBehaviour
 	{
 		if (display == true)
 		{
-			GUI.Box(new Rect((float)((Screen.width - 300) / 2), (float)(Screen.height - 100), 300f, 80f), new GUIContent("Achievment Unlocked: SWARMED", icon));
+			GUI.Box(new Rect((Screen.width - 300) / 2, Screen.height - 100, 300f, 80f), new GUIContent("Achievment Unlocked: SWARMED", icon));
 			// Each OnGUI call starts another timer; the first one to finish after 4 seconds
 			// destroys the banner.
 			StartCoroutine(Timer());

@@ -17,7 +17,7 @@ public class AimTurret : MonoBehaviour
 		RaycastHit hit = default(RaycastHit);
 		// Casts from the camera along the mouse ray up to 1000 units; with no hit the turret keeps
 		// its last aim.
-		if (Physics.Raycast(Camera.main.transform.position, ray.direction, out hit, (System.Single)(checked((System.Int32)1000))))
+		if (Physics.Raycast(Camera.main.transform.position, ray.direction, out hit, 1000f))
 		{
 			Quaternion rotation = Quaternion.LookRotation(hit.point - this.transform.position);
 			// LookAt also pitches the turret towards the hit point.

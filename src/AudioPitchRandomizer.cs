@@ -13,6 +13,6 @@ public class AudioPitchRandomizer : MonoBehaviour
 	/// </summary>
 	public virtual void Awake ()
 	{
-		((UnityEngine.Component)this).audio.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+		this.audio.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
 	}
 }

@@ -36,20 +36,20 @@ public class Bug01AI : MonoBehaviour
 		}
 		 
 		Vector3 lookPos = this.target.position - this.transform.position;
-		lookPos.y = (System.Single)(checked((System.Int32)0));
+		lookPos.y = 0f;
 		// Inside 0.1 units on the ground plane the bug does nothing, not even the health check.
 		if(!((lookPos).magnitude >= 0.1f))
 		{
 			return;
 		}
 		// Kill destroys the object at frame end, so the rest of this frame still runs.
-		if(!((((System.Single)this.health)) >= 1))
+		if(!(this.health >= 1))
 		{
 			Kill();
 		}
 		this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(lookPos), this.rotationSpeed * Time.deltaTime);
 		// Zeroes roll so the bug stays upright while turning.
-		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, ((System.Single)(checked((System.Int32)0))));
+		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0f);
 		float dist = Vector3.Distance(this.target.transform.position, this.transform.position);
 		if(!(dist <= this.attackRange))
 		{
@@ -59,7 +59,7 @@ public class Bug01AI : MonoBehaviour
 			// Move is unused; the bug walks along its own forward axis at movespeed units per
 			// second.
 			Move.Normalize();
-			((UnityEngine.Component)this).rigidbody.MovePosition(((UnityEngine.Component)this.transform).rigidbody.position + this.transform.TransformDirection(0, (System.Single)(checked((System.Int32)0)), this.movespeed) * Time.deltaTime);
+			this.rigidbody.MovePosition(this.transform.rigidbody.position + this.transform.TransformDirection(0, 0, this.movespeed) * Time.deltaTime);
 		}
 		else
 		{
@@ -141,15 +141,15 @@ public class Bug01AI : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter ( Collider other )
 	{
-		if(((UnityEngine.Component)other).tag == "Explosion")
+		if(other.tag == "Explosion")
 		{
 			KillNoPoints();
 		}
-		if(((UnityEngine.Component)other).tag == "RamCollider")
+		if(other.tag == "RamCollider")
 		{
 			KillRam();
 		}
-		if(((UnityEngine.Component)other).tag == "ExplosionPlayer")
+		if(other.tag == "ExplosionPlayer")
 		{
 			Kill();
 		}

@@ -32,17 +32,17 @@ public class Bug02AI : MonoBehaviour
 		}
 		 
 		Vector3 lookPos = this.target.position - this.transform.position;
-		lookPos.y = (System.Single)(checked((System.Int32)0));
+		lookPos.y = 0f;
 		if(!((lookPos).magnitude >= 0.1f))
 		{
 			return;
 		}
-		if(!((((System.Single)this.health)) >= 1))
+		if(!(this.health >= 1))
 		{
 			Kill();
 		}
 		this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(lookPos), this.rotationSpeed * Time.deltaTime);
-		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, ((System.Single)(checked((System.Int32)0))));
+		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0f);
 		float dist = Vector3.Distance(this.target.transform.position, this.transform.position);
 		if(!(dist <= this.attackRange))
 		{
@@ -50,7 +50,7 @@ public class Bug02AI : MonoBehaviour
 			this.animation["walk"].speed = 2.00f;
 			Vector3 Move = this.target.transform.position - this.transform.position;
 			Move.Normalize();
-			((UnityEngine.Component)this).rigidbody.MovePosition(((UnityEngine.Component)this.transform).rigidbody.position + this.transform.TransformDirection(0, (System.Single)(checked((System.Int32)0)), this.movespeed) * Time.deltaTime);
+			this.rigidbody.MovePosition(this.transform.rigidbody.position + this.transform.TransformDirection(0, 0, this.movespeed) * Time.deltaTime);
 		}
 		else
 		{
@@ -95,15 +95,15 @@ public class Bug02AI : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter ( Collider other )
 	{
-		if(((UnityEngine.Component)other).tag == "Explosion")
+		if(other.tag == "Explosion")
 		{
 			KillNoPoints();
 		}
-		if(((UnityEngine.Component)other).tag == "RamCollider")
+		if(other.tag == "RamCollider")
 		{
 			Kill();
 		}
-		if(((UnityEngine.Component)other).tag == "ExplosionPlayer")
+		if(other.tag == "ExplosionPlayer")
 		{
 			Kill();
 		}

@@ -32,7 +32,7 @@ public class Bug03AI : MonoBehaviour
 	public virtual void Update ()
 	{
 		// Counts frames: after a spit it waits 100 frames, so the rate depends on frame rate.
-		this.acidCooldown = (System.Single)(checked(this.acidCooldown - 1));
+		this.acidCooldown -= 1;
 		//If we have no target assigned yet via the editor assign the player to it
 		if(this.target == null)
 		{
@@ -48,19 +48,19 @@ public class Bug03AI : MonoBehaviour
 		}
 		
 		Vector3 lookPos = this.target.position - this.transform.position;
-		lookPos.y = (System.Single)(checked((System.Int32)0));
+		lookPos.y = 0f;
 		// The height cap runs even when this early return stops the rest.
 		if(!((lookPos).magnitude >= 0.1f))
 		{
 			return;
 		}
 		
-		if(!((((System.Single)this.health)) >= 1))
+		if(!(this.health >= 1))
 		{
 			Kill();
 		}
 		this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(lookPos), this.rotationSpeed * Time.deltaTime);
-		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, ((System.Single)(checked((System.Int32)0))));
+		this.transform.eulerAngles = new Vector3(this.transform.eulerAngles.x, this.transform.eulerAngles.y, 0f);
 		float dist = Vector3.Distance(this.target.transform.position, this.transform.position);
 		if(!(dist <= this.attackRange))
 		{
@@ -68,7 +68,7 @@ public class Bug03AI : MonoBehaviour
 			this.animation["walk"].speed = 2.25f;
 			Vector3 Move = this.target.transform.position - this.transform.position;
 			Move.Normalize();
-			((UnityEngine.Component)this).rigidbody.MovePosition(((UnityEngine.Component)this.transform).rigidbody.position + this.transform.TransformDirection(0, (System.Single)(checked((System.Int32)0)), this.movespeed) * Time.deltaTime);
+			this.rigidbody.MovePosition(this.transform.rigidbody.position + this.transform.TransformDirection(0, 0, this.movespeed) * Time.deltaTime);
 		}
 		else
 		{
@@ -77,7 +77,7 @@ public class Bug03AI : MonoBehaviour
 			{
 				Transform item = UnityEngine.Object.Instantiate(this.acidProjectile, this.acidSpawn.transform.position, this.acidSpawn.transform.rotation) as Transform;
 				// The projectile leaves at 20 units per second along the bug's forward direction.
-				Vector3 bulletDirection = (System.Single)(checked((System.Int32)20)) * Vector3.forward;
+				Vector3 bulletDirection = 20f * Vector3.forward;
 				bulletDirection = this.transform.TransformDirection(bulletDirection);
 				item.rigidbody.velocity = bulletDirection;
 				this.animation.Play("attack");
@@ -148,15 +148,15 @@ public class Bug03AI : MonoBehaviour
 	
 	public virtual void OnTriggerEnter ( Collider other )
 	{
-		if(((UnityEngine.Component)other).tag == "Explosion")
+		if(other.tag == "Explosion")
 		{
 			KillNoPoints();
 		}
-		if(((UnityEngine.Component)other).tag == "RamCollider")
+		if(other.tag == "RamCollider")
 		{
 			KillRam();
 		}
-		if(((UnityEngine.Component)other).tag == "ExplosionPlayer")
+		if(other.tag == "ExplosionPlayer")
 		{
 			Kill();
 		}

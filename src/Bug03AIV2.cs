@@ -43,7 +43,7 @@ public class Bug03AIV2 : MonoBehaviour
 		acidCooldown -= 1;
 		// The target is looked up only while unset, so a destroyed target is found again on the
 		// next frame.
-		if ((UnityEngine.Object)target == (UnityEngine.Object)null)
+		if (target == null)
 		{
 			GameObject gameObject = GameObject.FindWithTag("AdvTarget");
 			target = gameObject.transform;

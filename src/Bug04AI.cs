@@ -31,7 +31,7 @@ public class Bug04AI : MonoBehaviour
 	public virtual void Update()
 	{
 		// Chases the object tagged Player, looked up again whenever the reference is unset.
-		if ((UnityEngine.Object)target == (UnityEngine.Object)null)
+		if (target == null)
 		{
 			GameObject gameObject = GameObject.FindWithTag("Player");
 			target = gameObject.transform;

@@ -24,7 +24,7 @@ public class DeathScript : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		if ((UnityEngine.Object)AchievmentControl == (UnityEngine.Object)null)
+		if (AchievmentControl == null)
 		{
 			newtarget = GameObject.Find("AchievmentControl");
 			AchievmentControl = newtarget.transform;
@@ -37,15 +37,15 @@ public class DeathScript : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GameObject gameObject = GameObject.Find("CONTROL");
-		if ((UnityEngine.Object)KongregateAPI == (UnityEngine.Object)null)
+		if (KongregateAPI == null)
 		{
 			GameObject gameObject2 = GameObject.FindWithTag("Kongregate");
 			KongregateAPI = gameObject2.transform;
 		}
 		GameObject gameObject3 = GameObject.Find("KillCounter");
 		// Integer division centres the box; on an 800-wide screen with 150 width, x is 325.
-		GUI.Box(new Rect((float)((Screen.width - boxWidth) / 2), 50f, (float)boxWidth, 25f), "Destroyed");
-		if (GUI.Button(new Rect((float)((Screen.width - boxWidth) / 2), (float)((Screen.height + 80) / 2), 150f, 20f), "Return To Menu"))
+		GUI.Box(new Rect((Screen.width - boxWidth) / 2, 50f, boxWidth, 25f), "Destroyed");
+		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, 150f, 20f), "Return To Menu"))
 		{
 			// Kills are sent and the achievement unlocked before the scene changes, while those
 			// objects are still reachable.

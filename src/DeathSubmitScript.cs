@@ -18,7 +18,7 @@ public class DeathSubmitScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((UnityEngine.Object)AchievmentControl == (UnityEngine.Object)null)
+		if (AchievmentControl == null)
 		{
 			newtarget = GameObject.Find("AchievmentControl");
 			AchievmentControl = newtarget.transform;
@@ -35,8 +35,8 @@ public class DeathSubmitScript : MonoBehaviour
 		killCounter = (KillCounter)GameObject.Find("KillCounter").GetComponent("KillCounter");
 		// Layout matches the other death screen: the button sits 40 pixels below the screen's
 		// vertical centre.
-		GUI.Box(new Rect((float)((Screen.width - boxWidth) / 2), 50f, (float)boxWidth, 25f), "Destroyed");
-		if (GUI.Button(new Rect((float)((Screen.width - boxWidth) / 2), (float)((Screen.height + 80) / 2), 150f, 20f), "Return To Menu"))
+		GUI.Box(new Rect((Screen.width - boxWidth) / 2, 50f, boxWidth, 25f), "Destroyed");
+		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, 150f, 20f), "Return To Menu"))
 		{
 			// Kills are submitted to the Kongregate object before the menu scene is loaded.
 			kongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("Kills", killCounter.kills);

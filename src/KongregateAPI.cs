@@ -21,8 +21,8 @@ public class KongregateAPI:MonoBehaviour{
 		Debug.Log("ON KONG");
 		string [] args = ((string)userInfoString).Split('|');
 		this.userId = int.Parse(args[0]);
-		username = (string)args[1];
-		this.gameAuthToken = (string)args[2];
+		username = args[1];
+		this.gameAuthToken = args[2];
 	}
 	void OnGUI(){
 		if (debugmode){

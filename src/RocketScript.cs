@@ -24,7 +24,7 @@ public class RocketScript : MonoBehaviour
 	public virtual void Kill()
 	{
 		ParticleEmitter particleEmitter = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
-		if ((bool)particleEmitter)
+		if (particleEmitter)
 		{
 			particleEmitter.emit = false;
 		}

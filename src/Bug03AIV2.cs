@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 #pragma warning disable 1591
 
@@ -80,18 +78,11 @@ public class Bug03AIV2 : MonoBehaviour
 				// fall below 1.
 				if (!animation.IsPlaying("attack") && acidCooldown < 1f)
 				{
-					object projectile = UnityEngine.Object.Instantiate(acidProjectile, acidSpawn.transform.position, acidSpawn.transform.rotation);
+					Transform projectile = UnityEngine.Object.Instantiate(acidProjectile, acidSpawn.transform.position, acidSpawn.transform.rotation) as Transform;
 					// Launch speed is 20 units per second along the bug's own forward axis, not
 					// straight at the target.
 					Vector3 velocity = transform.TransformDirection(Vector3.forward * 20f);
-					// The rigidbody is read and written through runtime services because the
-					// instance is held as an untyped object.
-					object projectileBody = UnityRuntimeServices.GetProperty(projectile, "rigidbody");
-					RuntimeServices.SetProperty(projectileBody, "velocity", velocity);
-					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[]
-					{
-						new UnityRuntimeServices.MemberValueTypeChange(projectile, "rigidbody", projectileBody)
-					});
+					projectile.rigidbody.velocity = velocity;
 					animation.Play("attack");
 					acidCooldown = 100f;
 					// Returning skips the walk branch for the rest of this frame.
@@ -121,21 +112,12 @@ public class Bug03AIV2 : MonoBehaviour
 		gameObject.BroadcastMessage("AddKill");
 		// Gore pieces sit at three corners half a unit from the centre, each pushed up with a
 		// random force of 3 to 9, since the int Range excludes its upper bound.
-		object gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore2, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore3, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
+		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore2.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation) as Transform;
+		gore3.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		UnityEngine.Object.Instantiate(splatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(acidSplatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(splatterSound, transform.position, transform.rotation);
@@ -149,21 +131,12 @@ public class Bug03AIV2 : MonoBehaviour
 	{
 		GameObject gameObject = GameObject.Find("KillCounter");
 		gameObject.BroadcastMessage("AddKillRam");
-		object gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore2, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore3, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
+		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore2.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation) as Transform;
+		gore3.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		UnityEngine.Object.Instantiate(splatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(acidSplatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(splatterSound, transform.position, transform.rotation);
@@ -175,21 +148,12 @@ public class Bug03AIV2 : MonoBehaviour
 	/// </summary>
 	public virtual void KillNoPoints()
 	{
-		object gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore2, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore3, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
+		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore2.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation) as Transform;
+		gore3.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		UnityEngine.Object.Instantiate(splatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(acidSplatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(splatterSound, transform.position, transform.rotation);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 #pragma warning disable 1591
 
@@ -78,21 +77,12 @@ public class Bug04AI : MonoBehaviour
 	{
 		GameObject gameObject = GameObject.Find("KillCounter");
 		gameObject.BroadcastMessage("AddKill");
-		object gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore2, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
-		object gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation);
-		UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(gore3, "rigidbody"), "AddForce", new object[]
-		{
-			Vector3.up * (float)UnityEngine.Random.Range(3, 10)
-		}, typeof(MonoBehaviour));
+		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
+		gore2.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
+		Transform gore3 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, -0.5f), transform.rotation) as Transform;
+		gore3.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		UnityEngine.Object.Instantiate(splatter, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(splatterGround, transform.position, transform.rotation);
 		UnityEngine.Object.Instantiate(splatterSound, transform.position, transform.rotation);

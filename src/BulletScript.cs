@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 #pragma warning disable 1591
 
@@ -18,17 +16,13 @@ public class BulletScript : MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision hit)
 	{
-		int index = 0;
 		ContactPoint[] contacts = hit.contacts;
-		for (int count = contacts.Length; index < count; index = checked(index + 1))
+		for (int index = 0; index < contacts.Length; index++)
 		{
 			// Damage is sent only to colliders tagged Bug; anything else gets a dust effect.
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(hit.collider, "gameObject"), "tag"), "Bug"))
+			if (hit.collider.gameObject.tag == "Bug")
 			{
-				UnityRuntimeServices.Invoke(hit.collider, "BroadcastMessage", new object[]
-				{
-					"ApplyDamageBullet"
-				}, typeof(MonoBehaviour));
+				hit.collider.BroadcastMessage("ApplyDamageBullet");
 				// The effect's up axis is aligned with the surface normal at the contact point.
 				UnityEngine.Object.Instantiate(bulletBlood, contacts[index].point, Quaternion.FromToRotation(Vector3.up, contacts[index].normal));
 				UnityEngine.Object.Destroy(this.gameObject);

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Fires rockets from a spawn point on a frame-counted cooldown with limited ammo, shows the count
@@ -39,12 +37,11 @@ public class RocketLauncherScript : MonoBehaviour
 			cooldown--;
 			if (Input.GetButton("Fire2") && cooldown < 1 && ammo > 0 && !IsPaused)
 			{
-				Rigidbody rigidbody = null;
-				rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(projectile, bulletSpawnPoint.transform.position, bulletSpawnPoint.transform.rotation);
-				rigidbody.velocity = bulletSpawnPoint.transform.TransformDirection(Vector3.forward * projectilespeed);
+				Rigidbody rocket = (Rigidbody)UnityEngine.Object.Instantiate(projectile, bulletSpawnPoint.transform.position, bulletSpawnPoint.transform.rotation);
+				rocket.velocity = bulletSpawnPoint.transform.TransformDirection(Vector3.forward * projectilespeed);
 				// Both calls keep the new rocket from hitting the launcher that fired it.
-				Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(rigidbody.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(this.collider, typeof(Collider)));
-				Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(this.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(rigidbody.collider, typeof(Collider)));
+				Physics.IgnoreCollision(rocket.collider, this.collider);
+				Physics.IgnoreCollision(this.collider, rocket.collider);
 				// After a shot, the button is locked for 20 frames whatever the inspector start
 				// value was.
 				cooldown = 20;
@@ -73,10 +70,10 @@ public class RocketLauncherScript : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider hit)
 	{
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(hit.collider, "tag"), "AmmoBox"))
+		if (hit.collider.tag == "AmmoBox")
 		{
 			// Tells the box it was picked up before ammo is added.
-			UnityRuntimeServices.Invoke(hit.collider, "BroadcastMessage", new object[1] { "AmmoPickup" }, typeof(MonoBehaviour));
+			hit.collider.BroadcastMessage("AmmoPickup");
 			checked
 			{
 				ammo += 15;

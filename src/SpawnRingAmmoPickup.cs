@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Places ammo pickups at random spawn points on a fixed gap, with no cap, while the ring slowly
@@ -42,7 +40,7 @@ public class SpawnRingAmmoPickup : MonoBehaviour
 		{
 			// Integer range excludes the length, so any entry can be used.
 			int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
-			UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+			UnityEngine.Object.Instantiate(bug01, ((GameObject)spawnArray[randomNumber]).transform.position, ((GameObject)spawnArray[randomNumber]).transform.rotation);
 			yield return new WaitForSeconds(SpawnGap);
 			// Starts a fresh coroutine after each wait, which keeps exactly one spawn chain
 			// running.

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Spawns one enemy on each gap at a random spawner that has ground below it, up to maxBugs.
@@ -32,16 +30,16 @@ public class SpawnRingBug01 : MonoBehaviour
 		checked
 		{
 			// The count comes from the last Update, so it can be one frame stale.
-			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
+			if (bugCount.Length < maxBugs)
 			{
 				// Picks any of the tagged spawners.
 				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 				RaycastHit hitInfo = default(RaycastHit);
 				// Casts 100 units straight down. With no hit, nothing spawns this round but the
 				// timer still runs.
-				if (Physics.Raycast((Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), new Vector3(0f, -1f, 0f), out hitInfo, 100f))
+				if (Physics.Raycast(((GameObject)spawnArray[randomNumber]).transform.position, new Vector3(0f, -1f, 0f), out hitInfo, 100f))
 				{
-					UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+					UnityEngine.Object.Instantiate(bug01, ((GameObject)spawnArray[randomNumber]).transform.position, ((GameObject)spawnArray[randomNumber]).transform.rotation);
 				}
 			}
 			yield return new WaitForSeconds(SpawnGap);

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Spawns one enemy each gap at a random spawner while the cap allows.
@@ -32,11 +30,11 @@ public class SpawnRingBug02 : MonoBehaviour
 		checked
 		{
 			// bugCount is never refreshed here, so the cap holds only if something else fills it.
-			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
+			if (bugCount.Length < maxBugs)
 			{
 				// Any of the tagged spawners.
 				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
-				UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+				UnityEngine.Object.Instantiate(bug01, ((GameObject)spawnArray[randomNumber]).transform.position, ((GameObject)spawnArray[randomNumber]).transform.rotation);
 			}
 			yield return new WaitForSeconds(SpawnGap);
 			// One chain of coroutines: each waits a gap and then starts the next.

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Like the other rings, but AdvancedOn and AdvancedOff switch which prefab is spawned.
@@ -36,18 +34,18 @@ public class SpawnRingBug03 : MonoBehaviour
 		checked
 		{
 			// The cap compares against bugCount, which this class never updates itself.
-			if ((long)Extensions.get_length(bugCount) < (long)maxBugs)
+			if (bugCount.Length < maxBugs)
 			{
 				// Chooses any of the tagged spawners.
 				int randomNumber = UnityEngine.Random.Range(0, spawnArray.length);
 				// The flag is read at each spawn, so a switch takes effect on the next gap.
 				if (!Advanced)
 				{
-					UnityEngine.Object.Instantiate(bug01, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+					UnityEngine.Object.Instantiate(bug01, ((GameObject)spawnArray[randomNumber]).transform.position, ((GameObject)spawnArray[randomNumber]).transform.rotation);
 				}
 				else
 				{
-					UnityEngine.Object.Instantiate(bugAdv, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(spawnArray[randomNumber], "transform"), "rotation"));
+					UnityEngine.Object.Instantiate(bugAdv, ((GameObject)spawnArray[randomNumber]).transform.position, ((GameObject)spawnArray[randomNumber]).transform.rotation);
 				}
 			}
 			yield return new WaitForSeconds(SpawnGap);

@@ -33,8 +33,6 @@ public class Achievments : MonoBehaviour
 	public virtual void Update()
 	{
 		control = GameObject.Find("CONTROL");
-		KillCounter killCounter = null;
-		killCounter = (KillCounter)GetComponent("KillCounter");
 		KongregateAPI = GameObject.FindWithTag("Kongregate");
 	}
 
@@ -44,7 +42,7 @@ public class Achievments : MonoBehaviour
 		if (!Swarmed)
 		{
 			Swarmed = true;
-			object source = UnityEngine.Object.Instantiate(swarmedachiev, transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(swarmedachiev, transform.position, transform.rotation);
 			KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentSwarmed", 1);
 		}
 	}
@@ -57,7 +55,7 @@ public class Achievments : MonoBehaviour
 		if (!Roadrage)
 		{
 			Roadrage = true;
-			object source = UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(roadrageachiev, transform.position, transform.rotation);
 			KongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("AchievmentRoadRage", 1);
 		}
 	}

@@ -43,8 +43,8 @@ public class Bug03AIV2 : MonoBehaviour
 		// next frame.
 		if (target == null)
 		{
-			GameObject gameObject = GameObject.FindWithTag("AdvTarget");
-			target = gameObject.transform;
+			GameObject playerObject = GameObject.FindWithTag("AdvTarget");
+			target = playerObject.transform;
 		}
 		// Caps the bug at no more than 5 units above the target; for example a target at y 2 holds
 		// the bug at y 7 or lower.
@@ -108,8 +108,8 @@ public class Bug03AIV2 : MonoBehaviour
 	/// </summary>
 	public virtual void Kill()
 	{
-		GameObject gameObject = GameObject.Find("KillCounter");
-		gameObject.BroadcastMessage("AddKill");
+		GameObject killCounter = GameObject.Find("KillCounter");
+		killCounter.BroadcastMessage("AddKill");
 		// Gore pieces sit at three corners half a unit from the centre, each pushed up with a
 		// random force of 3 to 9, since the int Range excludes its upper bound.
 		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
@@ -129,8 +129,8 @@ public class Bug03AIV2 : MonoBehaviour
 	/// </summary>
 	public virtual void KillRam()
 	{
-		GameObject gameObject = GameObject.Find("KillCounter");
-		gameObject.BroadcastMessage("AddKillRam");
+		GameObject killCounter = GameObject.Find("KillCounter");
+		killCounter.BroadcastMessage("AddKillRam");
 		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
 		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;

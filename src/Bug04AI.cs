@@ -32,8 +32,8 @@ public class Bug04AI : MonoBehaviour
 		// Chases the object tagged Player, looked up again whenever the reference is unset.
 		if (target == null)
 		{
-			GameObject gameObject = GameObject.FindWithTag("Player");
-			target = gameObject.transform;
+			GameObject playerObject = GameObject.FindWithTag("Player");
+			target = playerObject.transform;
 		}
 		Vector3 vector = target.position - transform.position;
 		vector.y = 0f;
@@ -75,8 +75,8 @@ public class Bug04AI : MonoBehaviour
 
 	public virtual void Kill()
 	{
-		GameObject gameObject = GameObject.Find("KillCounter");
-		gameObject.BroadcastMessage("AddKill");
+		GameObject killCounter = GameObject.Find("KillCounter");
+		killCounter.BroadcastMessage("AddKill");
 		Transform gore = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(0.5f, 0.5f, 0.5f), transform.rotation) as Transform;
 		gore.rigidbody.AddForce(Vector3.up * UnityEngine.Random.Range(3, 10));
 		Transform gore2 = UnityEngine.Object.Instantiate(this.gore, transform.position + new Vector3(-0.5f, 0.5f, 0.5f), transform.rotation) as Transform;

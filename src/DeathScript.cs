@@ -36,23 +36,23 @@ public class DeathScript : MonoBehaviour
 	/// </summary>
 	public virtual void OnGUI()
 	{
-		GameObject gameObject = GameObject.Find("CONTROL");
+		GameObject control = GameObject.Find("CONTROL");
 		if (KongregateAPI == null)
 		{
-			GameObject gameObject2 = GameObject.FindWithTag("Kongregate");
-			KongregateAPI = gameObject2.transform;
+			GameObject kongregateAPI = GameObject.FindWithTag("Kongregate");
+			KongregateAPI = kongregateAPI.transform;
 		}
-		GameObject gameObject3 = GameObject.Find("KillCounter");
+		GameObject killCounter = GameObject.Find("KillCounter");
 		// Integer division centres the box; on an 800-wide screen with 150 width, x is 325.
 		GUI.Box(new Rect((Screen.width - boxWidth) / 2, 50f, boxWidth, 25f), "Destroyed");
-		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, 150f, 20f), "Return To Menu"))
+		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, boxWidth, 20f), "Return To Menu"))
 		{
 			// Kills are sent and the achievement unlocked before the scene changes, while those
 			// objects are still reachable.
-			gameObject3.BroadcastMessage("SendKills");
+			killCounter.BroadcastMessage("SendKills");
 			AchievmentControl.BroadcastMessage("UnlockSwarmed");
 			Application.LoadLevel("menu");
-			gameObject.audio.Stop();
+			control.audio.Stop();
 		}
 	}
 

@@ -29,14 +29,13 @@ public class DeathSubmitScript : MonoBehaviour
 	{
 		GameObject control = GameObject.Find("CONTROL");
 		GameObject kongregateAPI = GameObject.FindWithTag("Kongregate");
-		KillCounter killCounter = null;
 		// The kill counter is read from the level's object named KillCounter, where the bugs count
 		// their kills.
-		killCounter = (KillCounter)GameObject.Find("KillCounter").GetComponent("KillCounter");
+		KillCounter killCounter = (KillCounter)GameObject.Find("KillCounter").GetComponent("KillCounter");
 		// Layout matches the other death screen: the button sits 40 pixels below the screen's
 		// vertical centre.
 		GUI.Box(new Rect((Screen.width - boxWidth) / 2, 50f, boxWidth, 25f), "Destroyed");
-		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, 150f, 20f), "Return To Menu"))
+		if (GUI.Button(new Rect((Screen.width - boxWidth) / 2, (Screen.height + 80) / 2, boxWidth, 20f), "Return To Menu"))
 		{
 			// Kills are submitted to the Kongregate object before the menu scene is loaded.
 			kongregateAPI.GetComponent<KongregateAPI>().SubmitStatistic("Kills", killCounter.kills);

@@ -21,8 +21,8 @@ public class FaceMouse : MonoBehaviour
 		if (plane.Raycast(ray, out enter))
 		{
 			Vector3 point = ray.GetPoint(enter);
-			Quaternion b = Quaternion.LookRotation(point - transform.position);
-			transform.rotation = Quaternion.Slerp(transform.rotation, b, speed * Time.deltaTime);
+			Quaternion targetRotation = Quaternion.LookRotation(point - transform.position);
+			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, speed * Time.deltaTime);
 		}
 	}
 

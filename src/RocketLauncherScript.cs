@@ -28,8 +28,8 @@ public class RocketLauncherScript : MonoBehaviour
 		// none is assigned.
 		if (bulletSpawnPoint == null)
 		{
-			GameObject gameObject = GameObject.Find("BulletSpawn");
-			bulletSpawnPoint = gameObject.transform;
+			GameObject bulletSpawn = GameObject.Find("BulletSpawn");
+			bulletSpawnPoint = bulletSpawn.transform;
 		}
 		checked
 		{

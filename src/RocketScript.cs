@@ -11,9 +11,7 @@ public class RocketScript : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision hit)
 	{
-		ContactPoint[] contacts = hit.contacts;
-		ContactPoint[] array = contacts;
-		foreach (ContactPoint contactPoint in array)
+		foreach (ContactPoint contactPoint in hit.contacts)
 		{
 			// One explosion for each contact point of the collision.
 			UnityEngine.Object.Instantiate(playerExplosion, contactPoint.point, base.transform.rotation);
